@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraAspect : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+	
+}

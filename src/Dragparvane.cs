@@ -1,0 +1,105 @@
+using Spine.Unity;
+using UnityEngine;
+
+/// <summary>
+/// Draggable piece that locks onto an overlapping collider whose GameObject has the same name, and
+/// adds one to gm.CurPuzzleCount.
+/// </summary>
+public class Dragparvane : MonoBehaviour
+{
+	private Vector2 screenPoint;
+
+	private Vector2 offset;
+
+	private bool isRightPlace;
+
+	public GameManager gm;
+
+	public GameObject winnn;
+
+	private SkeletonAnimation skeletonAnimation;
+
+	public AudioSource snd;
+
+	public SkeletonAnimation skeleUnit;
+
+	private void OnMouseDrag()
+	{
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
+		// This is reset on every drag frame, so crossing the slot mid-drag never snaps. Only
+		// releasing the piece arms the snap.
+		isRightPlace = false;
+		Vector2 vector = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		Vector2 position = Camera.main.ScreenToWorldPoint(vector);
+		base.transform.position = position;
+		// Set loop before AnimationName, because the animation is started with whatever loop holds
+		// at that moment.
+		skeletonAnimation.loop = true;
+		skeletonAnimation.AnimationName = "play";
+	}
+
+	private void OnMouseDown()
+	{
+		GetComponent<AudioSource>().Play();
+	}
+
+	private void OnMouseUp()
+	{
+		GetComponent<AudioSource>().Stop();
+		isRightPlace = true;
+		skeletonAnimation.loop = false;
+		skeletonAnimation.AnimationName = "idle";
+	}
+
+	private void OnTriggerStay2D(Collider2D coll)
+	{
+		if (!(coll.gameObject.name == base.gameObject.name) || !isRightPlace)
+		{
+			return;
+		}
+		base.gameObject.transform.position = coll.transform.position;
+		// With its collider off, the piece gets no more trigger or mouse events. It counts once
+		// and can't be dragged again.
+		GetComponent<Collider2D>().enabled = false;
+		gm.CurPuzzleCount++;
+		skeletonAnimation.loop = false;
+		// Names not listed here still snap and count, but get no end animation, sound or sorting
+		// change.
+		if (base.gameObject.name == "1")
+		{
+			skeletonAnimation.AnimationName = "end2";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -2;
+		}
+		else if (base.gameObject.name == "2")
+		{
+			skeletonAnimation.AnimationName = "end3";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "3")
+		{
+			skeletonAnimation.AnimationName = "end2";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "4")
+		{
+			skeletonAnimation.AnimationName = "end1";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "5")
+		{
+			skeletonAnimation.AnimationName = "end2";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "6")
+		{
+			skeletonAnimation.AnimationName = "end3";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+	}
+}

@@ -1,0 +1,96 @@
+using Spine.Unity;
+using UnityEngine;
+
+/// <summary>
+/// Draggable piece that is matched to its slot only by GameObject name. On a match it snaps, locks
+/// and increments gm.CurPuzzleCount.
+/// </summary>
+public class Dragsabon : MonoBehaviour
+{
+	private Vector2 screenPoint;
+
+	private Vector2 offset;
+
+	private bool isRightPlace;
+
+	public GameManager gm;
+
+	public GameObject winnn;
+
+	private SkeletonAnimation skeletonAnimation;
+
+	public AudioSource snd;
+
+	public SkeletonAnimation skeleUnit;
+
+	private void OnMouseDrag()
+	{
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
+		// This is false during the drag, so passing over the slot has no effect until release.
+		isRightPlace = false;
+		Vector2 vector = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		Vector2 position = Camera.main.ScreenToWorldPoint(vector);
+		// The Vector2 drops depth, so the piece's z becomes 0.
+		base.transform.position = position;
+		skeletonAnimation.loop = true;
+		skeletonAnimation.AnimationName = "play";
+	}
+
+	private void OnMouseDown()
+	{
+		GetComponent<AudioSource>().Play();
+	}
+
+	private void OnMouseUp()
+	{
+		GetComponent<AudioSource>().Stop();
+		isRightPlace = true;
+		skeletonAnimation.loop = false;
+		skeletonAnimation.AnimationName = "idle";
+	}
+
+	private void OnTriggerStay2D(Collider2D coll)
+	{
+		if (!(coll.gameObject.name == base.gameObject.name) || !isRightPlace)
+		{
+			return;
+		}
+		base.gameObject.transform.position = coll.transform.position;
+		// Disabling the collider stops repeat trigger calls from counting again, and stops further
+		// dragging.
+		GetComponent<Collider2D>().enabled = false;
+		gm.CurPuzzleCount++;
+		skeletonAnimation.loop = false;
+		// Names outside "1" to "5" snap and count without an end animation.
+		if (base.gameObject.name == "1")
+		{
+			skeletonAnimation.AnimationName = "end2";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -2;
+		}
+		else if (base.gameObject.name == "2")
+		{
+			skeletonAnimation.AnimationName = "end1";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "3")
+		{
+			skeletonAnimation.AnimationName = "end2";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "4")
+		{
+			skeletonAnimation.AnimationName = "end3";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "5")
+		{
+			skeletonAnimation.AnimationName = "end3";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+	}
+}

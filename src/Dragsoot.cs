@@ -1,0 +1,83 @@
+using Spine.Unity;
+using UnityEngine;
+
+/// <summary>
+/// Draggable piece that snaps to a same-named collider after release, locks and adds to
+/// gm.CurPuzzleCount.
+/// </summary>
+public class Dragsoot : MonoBehaviour
+{
+	private Vector2 screenPoint;
+
+	private Vector2 offset;
+
+	private bool isRightPlace;
+
+	public GameManager gm;
+
+	public GameObject winnn;
+
+	private SkeletonAnimation skeletonAnimation;
+
+	public AudioSource snd;
+
+	public SkeletonAnimation skeleUnit;
+
+	private void OnMouseDrag()
+	{
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
+		// This is false while dragging, so the snap waits for release.
+		isRightPlace = false;
+		Vector2 vector = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+		Vector2 position = Camera.main.ScreenToWorldPoint(vector);
+		base.transform.position = position;
+		skeletonAnimation.loop = true;
+		skeletonAnimation.AnimationName = "play";
+	}
+
+	private void OnMouseDown()
+	{
+		GetComponent<AudioSource>().Play();
+	}
+
+	private void OnMouseUp()
+	{
+		GetComponent<AudioSource>().Stop();
+		// This stays true until the next drag. The snap happens in OnTriggerStay2D if a same-named
+		// collider overlaps.
+		isRightPlace = true;
+		skeletonAnimation.loop = false;
+		skeletonAnimation.AnimationName = "idle";
+	}
+
+	private void OnTriggerStay2D(Collider2D coll)
+	{
+		if (!(coll.gameObject.name == base.gameObject.name) || !isRightPlace)
+		{
+			return;
+		}
+		base.gameObject.transform.position = coll.transform.position;
+		// Turning the collider off ends further callbacks, so the piece counts once.
+		GetComponent<Collider2D>().enabled = false;
+		gm.CurPuzzleCount++;
+		skeletonAnimation.loop = false;
+		if (base.gameObject.name == "1")
+		{
+			skeletonAnimation.AnimationName = "end2";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -2;
+		}
+		else if (base.gameObject.name == "2")
+		{
+			skeletonAnimation.AnimationName = "end1";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+		else if (base.gameObject.name == "3")
+		{
+			skeletonAnimation.AnimationName = "end3";
+			snd.Play();
+			skeleUnit.gameObject.GetComponent<MeshRenderer>().sortingOrder = -1;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GoodResponse
+{
+    public string code = string.Empty;
+}
