@@ -34,7 +34,7 @@ public class PayPingHelper : MonoBehaviour
 
     }
 
-    private void start()
+    private void Start()
     {
         first = PlayerPrefs.GetInt("frun");
         if (first == 0)

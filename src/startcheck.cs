@@ -148,11 +148,6 @@ public class startcheck : MonoBehaviour
         m_serial = imeiii.text;
         StartCoroutine(checkAgain());
         SetDeviseWithOutClick = PlayerPrefs.GetInt("frun3");
-        if (SetDeviseWithOutClick == 0)
-        {
-            SetDeviseInFirst();
-         
-        }
     }
 
     public void copy()
@@ -248,6 +243,11 @@ public class startcheck : MonoBehaviour
 
     void Update()
     {
+        if (SetDeviseWithOutClick == 0 && m_isCurrentUrlChecked)
+        {
+            SetDeviseInFirst();
+        }
+
         if (m_keepCheckingServer && m_isCurrentUrlChecked)
         {
             StartCoroutine(SendPostCoroutine());
