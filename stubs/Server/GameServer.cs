@@ -31,6 +31,10 @@ namespace Stubs.Server
         public string VersionText = "1.0";
         public string IntroText = "Drag each piece onto its place!";
 
+        // When set, checkServer.php answers only at the stand-in's own address, as if the
+        // servers that the game names were down.
+        public bool NamedServersDown;
+
         // The mobile numbers that addPhone.php was sent, with the client id sent with each.
         public readonly ConcurrentDictionary<string, string> Phones = new ConcurrentDictionary<string, string>();
 
@@ -56,7 +60,7 @@ namespace Stubs.Server
             switch (request.Path)
             {
                 case "/service/checkServer.php":
-                    return (200, "ok");
+                    return NamedServersDown && "http://" + request.Host != Address ? (503, "down") : (200, "ok");
                 case "/service/serverList.php":
                     return (200, "{\"serversList\": [\"" + Address + "/\"]}");
                 case "/service/checkPayment.php":

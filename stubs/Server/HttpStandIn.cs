@@ -15,6 +15,7 @@ namespace Stubs.Server
     public sealed class Request
     {
         public string Method;
+        public string Host;
         public string Path;
         public List<KeyValuePair<string, string>> Query;
         public List<KeyValuePair<string, string>> Form;
@@ -77,9 +78,9 @@ namespace Stubs.Server
                 {
                     string[] head = ReadHead(stream).Split("\r\n");
                     string[] line = head[0].Split(' ');
-                    int length = head.Skip(1).Select(h => h.Split(':', 2))
-                        .Where(h => h.Length == 2 && h[0].Trim().Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
-                        .Select(h => int.Parse(h[1].Trim())).FirstOrDefault();
+                    var headers = head.Skip(1).Select(h => h.Split(':', 2)).Where(h => h.Length == 2)
+                        .ToDictionary(h => h[0].Trim().ToLowerInvariant(), h => h[1].Trim());
+                    int length = headers.TryGetValue("content-length", out string value) ? int.Parse(value) : 0;
                     var body = new byte[length];
                     for (int read = 0; read < length;)
                     {
@@ -90,10 +91,11 @@ namespace Stubs.Server
                         }
                         read += n;
                     }
-                    Uri target = new Uri(new Uri("http://localhost/"), line[1]);
+                    Uri target = new Uri(new Uri("http://" + headers.GetValueOrDefault("host", "localhost") + "/"), line[1]);
                     var request = new Request
                     {
                         Method = line[0],
+                        Host = target.Authority,
                         Path = "/" + string.Join("/", target.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries)),
                         Query = Request.Pairs(target.Query),
                         Form = Request.Pairs(Encoding.UTF8.GetString(body))
