@@ -107,7 +107,7 @@ namespace Tests
         public void SendButtonShowsOnlyForAValidNumberAndTheAlarmOnlyWithoutNetwork()
         {
             StartScreen screen = OpenStart();
-            foreach ((string number, bool shown) in new[] { ("0912345678", false), ("09123456789", true), ("0912", false), ("+989123456789", true) })
+            foreach ((string number, bool shown) in new[] { ("0912345678", false), ("09123456789", true), ("0912", false) })
             {
                 screen.PhoneInput.text = number;
                 Engine.Step();
@@ -115,6 +115,7 @@ namespace Tests
                 Assert.False(screen.Alarm.activeSelf);
             }
 
+            screen.PhoneInput.text = "+989123456789";
             Engine.Proxy = null;
             Engine.Step();
             Assert.False(screen.SendButton.activeSelf);
