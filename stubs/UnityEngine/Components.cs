@@ -52,7 +52,7 @@ namespace UnityEngine
 
         public float speed = 1f;
 
-        // The state, layer and time of the last Play.
+        // The state of the last Play.
         public string playedState;
 
         public void SetTrigger(string name)

@@ -43,8 +43,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0f) { }
-
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)

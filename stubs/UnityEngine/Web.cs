@@ -87,8 +87,6 @@ namespace UnityEngine
 
             public string error { get; private set; }
 
-            public long responseCode { get; private set; }
-
             public static UnityWebRequest Get(string uri)
             {
                 return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
@@ -102,7 +100,6 @@ namespace UnityEngine
             public UnityWebRequestAsyncOperation SendWebRequest()
             {
                 Http.Result result = Http.Send(method, url, body, timeout);
-                responseCode = result.Status;
                 error = result.Error;
                 isNetworkError = result.Status == 0;
                 isHttpError = result.Status >= 400;
