@@ -116,7 +116,7 @@ namespace Stubs.Server
         static string ReadHead(Stream stream)
         {
             var head = new StringBuilder();
-            while (!head.ToString().EndsWith("\r\n\r\n"))
+            while (head.Length < 4 || head[head.Length - 1] != '\n' || head[head.Length - 3] != '\n')
             {
                 int b = stream.ReadByte();
                 if (b < 0)
