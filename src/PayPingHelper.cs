@@ -152,7 +152,7 @@ public class PayPingHelper : MonoBehaviour
 
     void OnVerifySuccess(string text, string refId)
     {
-        if (text.Contains(refId))
+        if (refId != "" && text.Contains(refId))
         {
             OnPayProccessSuccessful();
         }

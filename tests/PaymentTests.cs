@@ -58,12 +58,14 @@ namespace Tests
             OpenPayment();
             payPing.StartVerifyPayment("unpaid-ref", 25000);
             Engine.Step();
+            payPing.StartVerifyPayment("", 25000);
+            Engine.Step();
             Engine.Proxy = null;
             Server.PayPing.MarkPaid("paid-ref");
             payPing.StartVerifyPayment("paid-ref", 25000);
             Engine.Step();
 
-            Assert.Equal(new[] { "unpaid-ref" }, Server.PayPing.Verified);
+            Assert.Equal(new[] { "unpaid-ref", "" }, Server.PayPing.Verified);
             Assert.Equal((true, false, false), (lockk.activeSelf, phone.activeSelf, splash.activeSelf));
             Engine.Restart();
             Assert.Equal(0, PlayerPrefs.GetInt("HavePayed"));
