@@ -47,9 +47,7 @@ namespace Example
 
         static T Make<T>(string name, bool active = true) where T : Component
         {
-            var gameObject = new GameObject(name);
-            gameObject.SetActive(active);
-            return gameObject.AddComponent<T>();
+            return Make(name, active).AddComponent<T>();
         }
 
         static GameObject Make(string name, bool active)

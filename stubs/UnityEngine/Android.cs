@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 
 namespace UnityEngine
@@ -169,15 +168,7 @@ namespace UnityEngine.Android
         // The decoded value of the first parameter of that name, or null.
         string getQueryParameter(string key)
         {
-            foreach (string pair in uri.Query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] parts = pair.Split('=', 2);
-                if (WebUtility.UrlDecode(parts[0]) == key)
-                {
-                    return parts.Length > 1 ? WebUtility.UrlDecode(parts[1]) : string.Empty;
-                }
-            }
-            return null;
+            return Stubs.Server.Request.Pairs(uri.Query).Where(p => p.Key == key).Select(p => p.Value).FirstOrDefault();
         }
     }
 }
