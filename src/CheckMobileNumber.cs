@@ -23,7 +23,7 @@ public class CheckMobileNumber : MonoBehaviour
 
     public void SubmitPasswordButton()
     {
-        if (m_MyString.Length<11)
+        if (m_MyString.Length<11 || !Regex.IsMatch(m_MyInputField.text, @"^(\+98|0)?9\d{9}$"))
         {
             m_MyButton.SetActive(false);
         }

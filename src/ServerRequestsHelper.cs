@@ -131,11 +131,11 @@ public class ServerRequestsHelper : MonoBehaviour
     {
         if (Application.version == text)
         {
-            m_isAppVersionValid = ValidationStates.EInvalid;
+            m_isAppVersionValid = ValidationStates.EValid;
         }
         else
         {
-            m_isAppVersionValid = ValidationStates.EValid;
+            m_isAppVersionValid = ValidationStates.EInvalid;
         }
         Debug.Log(text);
     }

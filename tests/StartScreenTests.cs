@@ -107,7 +107,7 @@ namespace Tests
         public void SendButtonShowsOnlyForAValidNumberAndTheAlarmOnlyWithoutNetwork()
         {
             StartScreen screen = OpenStart();
-            foreach ((string number, bool shown) in new[] { ("0912345678", false), ("09123456789", true), ("0912", false) })
+            foreach ((string number, bool shown) in new[] { ("0912345678", false), ("09123456789", true), ("091234567890", false), ("0912", false) })
             {
                 screen.PhoneInput.text = number;
                 Engine.Step();
@@ -162,12 +162,12 @@ namespace Tests
 
             screen.Requests.CheckApplicationVersionValidation();
             Engine.Step();
-            Assert.Equal(ValidationStates.EInvalid, screen.Requests.IsAppVersionValid);
+            Assert.Equal(ValidationStates.EValid, screen.Requests.IsAppVersionValid);
 
             Server.VersionText = "1.1";
             screen.Requests.CheckApplicationVersionValidation();
             Engine.Step();
-            Assert.Equal(ValidationStates.EValid, screen.Requests.IsAppVersionValid);
+            Assert.Equal(ValidationStates.EInvalid, screen.Requests.IsAppVersionValid);
 
             Engine.Proxy = null;
             screen.Requests.CheckApplicationVersionValidation();
