@@ -42,6 +42,7 @@ public class Drag : MonoBehaviour
 
 
 		GetComponent<AudioSource> ().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation> ();
 	}
 	void OnMouseUp(){
 		

@@ -42,6 +42,7 @@ public class Drag31 : MonoBehaviour
 
 
 		GetComponent<AudioSource> ().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation> ();
 	}
 	void OnMouseUp(){
 		

@@ -53,6 +53,7 @@ public class Dragapple : MonoBehaviour
 
 
 		GetComponent<AudioSource> ().Play ();
+		skeletonAnimation = GetComponent<SkeletonAnimation> ();
 	}
 
 	void OnMouseUp ()

@@ -62,8 +62,8 @@ public class DragappleHelp : MonoBehaviour
 
 
 
-        // The animation is fetched here, not in Awake, so OnMouseUp and OnTriggerStay2D depend on
-        // a drag having run first; before any drag the field is still null.
+        // The animation is fetched here and on press, so OnMouseUp and OnTriggerStay2D find it set
+        // even after a tap with no drag frame.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Cleared while dragging so that passing over the matching slot mid-drag does not snap the
@@ -83,6 +83,7 @@ public class DragappleHelp : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

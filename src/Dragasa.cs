@@ -25,7 +25,7 @@ public class Dragasa : MonoBehaviour {
 
 	void OnMouseDrag(){
 
-		// The animation is fetched on drag, so a release or trigger before any drag finds it null.
+		// The animation is fetched on press and on drag, so a release or trigger always finds it.
 		skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
 		// Cleared during the drag so hovering over the slot does not snap; only a release arms it.
@@ -44,6 +44,7 @@ public class Dragasa : MonoBehaviour {
 
 	void OnMouseDown(){
 		GetComponent<AudioSource> ().Play ();
+		skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
 	}
 

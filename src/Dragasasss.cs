@@ -26,8 +26,8 @@ public class Dragasasss : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // Looked up on each drag; release and trigger handlers rely on at least one drag having
-        // set it.
+        // Looked up on press and on each drag; release and trigger handlers rely on one of them
+        // having set it.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Reset while moving so the snap waits for the mouse to be released over the slot.
@@ -47,6 +47,7 @@ public class Dragasasss : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

@@ -27,7 +27,7 @@ public class Dragash : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // Set on drag, so the release and snap code need a drag to have happened first.
+        // Set on press and on drag, so the release and snap code find it set.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Cleared while dragging so crossing the slot does not snap the piece early.
@@ -47,6 +47,7 @@ public class Dragash : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

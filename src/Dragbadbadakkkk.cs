@@ -27,8 +27,8 @@ public class Dragbadbadakkkk : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // The component is fetched on drag only; until the first drag it is null for the release
-        // and trigger handlers.
+        // The component is fetched on press and on drag, so the release and trigger handlers find
+        // it set.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Cleared during the drag so the piece cannot snap while the player is still moving it.
@@ -48,6 +48,7 @@ public class Dragbadbadakkkk : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

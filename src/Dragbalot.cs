@@ -26,7 +26,7 @@ public class Dragbalot : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // Fetched on drag, so a release with no prior drag meets a null reference.
+        // Fetched on press and on drag, so a release with no prior drag finds it set.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // The snap stays off while dragging and is turned on only by OnMouseUp.
@@ -46,6 +46,7 @@ public class Dragbalot : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

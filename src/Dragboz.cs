@@ -24,7 +24,7 @@ public class Dragboz : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // Set on drag; release and snap depend on a drag having run first.
+        // Set on press and on drag; release and snap depend on one of them having run first.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Reset while moving so the overlap with the slot is ignored until release.
@@ -44,6 +44,7 @@ public class Dragboz : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

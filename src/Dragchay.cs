@@ -26,7 +26,7 @@ public class Dragchay : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // Fetched on each drag; before the first drag the handlers below would find it null.
+        // Fetched on press and on each drag, so the handlers below find it set.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Snapping is disarmed while dragging and armed by the release.
@@ -46,6 +46,7 @@ public class Dragchay : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

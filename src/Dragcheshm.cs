@@ -24,7 +24,7 @@ public class Dragcheshm : MonoBehaviour {
 
 	void OnMouseDrag(){
 
-		// Looked up on drag, so release and trigger code require a drag first.
+		// Looked up on press and on drag, so release and trigger code find it set.
 		skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
 		// Cleared during dragging so passing over the slot does not lock the piece.
@@ -43,6 +43,7 @@ public class Dragcheshm : MonoBehaviour {
 
 	void OnMouseDown(){
 		GetComponent<AudioSource> ().Play ();
+		skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
 	}
 

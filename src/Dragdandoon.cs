@@ -27,7 +27,7 @@ public class Dragdandoon : MonoBehaviour
     void OnMouseDrag()
     {
 
-        // Fetched on each drag; the release and trigger handlers assume a drag has already set it.
+        // Fetched on press and on each drag; the release and trigger handlers assume one has set it.
         skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
         // Cleared while the piece moves so it snaps only after the mouse is released over the
@@ -48,6 +48,7 @@ public class Dragdandoon : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<Spine.Unity.SkeletonAnimation>();
 
     }
 

@@ -31,6 +31,7 @@ public class Drageynak : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

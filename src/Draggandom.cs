@@ -31,6 +31,7 @@ public class Draggandom : MonoBehaviour
         // The drag sound comes from this piece's own AudioSource; the finishing sound is the
         // separate snd source.
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

@@ -30,6 +30,7 @@ public class Draggav : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

@@ -29,6 +29,7 @@ public class Dragghori : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

@@ -17,8 +17,8 @@ public class Draggoldon : MonoBehaviour
     public SkeletonAnimation skeleUnit;
     void OnMouseDrag()
     {
-        // The reference is cached here, so OnMouseUp and the lock use the one set by the latest
-        // drag.
+        // The reference is cached here and on press, so OnMouseUp and the lock use the one set by
+        // the latest press or drag.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         isRightPlace = false;
         Vector2 curScreenPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
@@ -30,6 +30,7 @@ public class Draggoldon : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

@@ -18,7 +18,7 @@ public class Dragkabotar : MonoBehaviour
 
     void OnMouseDrag()
 	{
-        // This is fetched only here, and OnMouseUp and OnTriggerStay2D read it later.
+        // This is fetched here and on press, and OnMouseUp and OnTriggerStay2D read it later.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         // False while held, so the piece is not locked while it is still being dragged.
         isRightPlace = false;
@@ -34,6 +34,7 @@ public class Dragkabotar : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

@@ -18,7 +18,7 @@ public class Dragkebrit : MonoBehaviour
 
     void OnMouseDrag()
 	{
-        // Assigned only during a drag. OnMouseUp and OnTriggerStay2D use this field after that.
+        // Assigned on press and on drag. OnMouseUp and OnTriggerStay2D use this field after that.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         // False while held, so passing over the matching slot does not lock the piece.
         isRightPlace = false;
@@ -33,6 +33,7 @@ public class Dragkebrit : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

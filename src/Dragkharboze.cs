@@ -18,7 +18,7 @@ public class Dragkharboze : MonoBehaviour
 
     void OnMouseDrag()
 	{
-        // Assigned only on drag, and read later by OnMouseUp and OnTriggerStay2D.
+        // Assigned on press and on drag, and read later by OnMouseUp and OnTriggerStay2D.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         // Held pieces stay unarmed, so overlapping the slot mid-drag does nothing.
         isRightPlace = false;
@@ -33,6 +33,7 @@ public class Dragkharboze : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
 
     void OnMouseUp()

@@ -33,6 +33,7 @@ public class Draglane : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
     void OnMouseUp()
     {

@@ -32,6 +32,7 @@ public class Dragmalakh : MonoBehaviour
         // This object's AudioSource is the drag sound, stopped on release; snd is the separate
         // finishing sound.
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
     void OnMouseUp()
     {

@@ -19,8 +19,8 @@ public class Dragmedadrangiiiii : MonoBehaviour
 	// When drag the puzzle
 	void OnMouseDrag()
     {
-        // Fetched on every drag frame; OnMouseUp and the snap use this cached reference, so a drag
-        // must come first.
+        // Fetched on press and on every drag frame; OnMouseUp and the snap use this cached
+        // reference.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         isRightPlace = false;
         Vector2 curScreenPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
@@ -32,6 +32,7 @@ public class Dragmedadrangiiiii : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
     void OnMouseUp()
     {

@@ -33,6 +33,7 @@ public class Dragnardeban : MonoBehaviour
         // Drag sound on this object's AudioSource; it stops on release and is separate from snd,
         // the finishing sound.
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
     void OnMouseUp()
     {

@@ -18,8 +18,8 @@ public class Dragnonvayii : MonoBehaviour
 	// When drag the puzzle
 	void OnMouseDrag()
     {
-        // Re-fetched each drag frame; OnMouseUp and the snap rely on this cached value, so a drag
-        // has to come first.
+        // Fetched on press and re-fetched each drag frame; OnMouseUp and the snap rely on this
+        // cached value.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         isRightPlace = false;
         Vector2 curScreenPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
@@ -31,6 +31,7 @@ public class Dragnonvayii : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
     void OnMouseUp()
     {

@@ -41,6 +41,7 @@ public class Dragparvane : MonoBehaviour
 	private void OnMouseDown()
 	{
 		GetComponent<AudioSource>().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
 	}
 
 	private void OnMouseUp()

@@ -37,6 +37,7 @@ public class Dragsham : MonoBehaviour
 	private void OnMouseDown()
 	{
 		GetComponent<AudioSource>().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
 	}
 
 	private void OnMouseUp()

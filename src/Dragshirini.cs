@@ -39,6 +39,7 @@ public class Dragshirini : MonoBehaviour
 	private void OnMouseDown()
 	{
 		GetComponent<AudioSource>().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
 	}
 
 	private void OnMouseUp()

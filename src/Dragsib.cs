@@ -37,6 +37,7 @@ public class Dragsib : MonoBehaviour
 	private void OnMouseDown()
 	{
 		GetComponent<AudioSource>().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
 	}
 
 	private void OnMouseUp()

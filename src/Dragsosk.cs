@@ -38,6 +38,7 @@ public class Dragsosk : MonoBehaviour
 	private void OnMouseDown()
 	{
 		GetComponent<AudioSource>().Play();
+		skeletonAnimation = GetComponent<SkeletonAnimation>();
 	}
 
 	private void OnMouseUp()

@@ -13,7 +13,7 @@ public class Dragtofang : MonoBehaviour
         public  Spine.Unity.SkeletonAnimation skeleUnit;
     private void OnMouseDrag()
     {
-            // Fetched only here, so OnMouseUp and the snap expect at least one drag frame first.
+            // Fetched here and on press, so OnMouseUp and the snap find it even after a tap.
             skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
 
             isRightPlace = false;
@@ -33,6 +33,7 @@ public class Dragtofang : MonoBehaviour
         void OnMouseDown()
         {
             GetComponent<AudioSource>().Play();
+            skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
         }
    
         void OnMouseUp()

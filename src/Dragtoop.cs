@@ -32,6 +32,7 @@ public class Dragtoop : MonoBehaviour
         void OnMouseDown()
         {
             GetComponent<AudioSource>().Play();
+            skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
         }
    
         void OnMouseUp()

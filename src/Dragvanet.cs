@@ -36,6 +36,7 @@ public class Dragvanet : MonoBehaviour
         void OnMouseDown()
         {
             GetComponent<AudioSource>().Play();
+            skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
         }
    
         void OnMouseUp()

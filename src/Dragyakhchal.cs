@@ -13,8 +13,8 @@ using UnityEngine;
         public  Spine.Unity.SkeletonAnimation skeleUnit;
     private void OnMouseDrag()
     {
-            // Looked up on every drag frame. OnMouseUp and the snap use it, so they assume a drag
-            // has happened.
+            // Looked up on press and on every drag frame. OnMouseUp and the snap use it, so they
+            // assume a press has happened.
             skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
 
             isRightPlace = false;
@@ -34,6 +34,7 @@ using UnityEngine;
         void OnMouseDown()
         {
             GetComponent<AudioSource>().Play();
+            skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
         }
    
         void OnMouseUp()

@@ -34,6 +34,7 @@ public class Dragyooz : MonoBehaviour
         void OnMouseDown()
         {
             GetComponent<AudioSource>().Play();
+            skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
         }
    
         void OnMouseUp()

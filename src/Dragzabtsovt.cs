@@ -13,8 +13,8 @@ public class Dragzabtsovt : MonoBehaviour
         public  Spine.Unity.SkeletonAnimation skeleUnit;
     private void OnMouseDrag()
     {
-            // Assigned only during a drag. OnMouseUp and the snap read it, so both follow at least
-            // one drag frame.
+            // Assigned on press and during a drag. OnMouseUp and the snap read it, so both follow
+            // the press.
             skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
 
             isRightPlace = false;
@@ -36,6 +36,7 @@ public class Dragzabtsovt : MonoBehaviour
         void OnMouseDown()
         {
             GetComponent<AudioSource>().Play();
+            skeletonAnimation = this.GetComponent<Spine.Unity.SkeletonAnimation>();
         }
    
         void OnMouseUp()

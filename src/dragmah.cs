@@ -15,8 +15,8 @@ public class dragmah : MonoBehaviour
 	// When drag the puzzle
 	void OnMouseDrag()
     {
-        // OnMouseUp and OnTriggerStay2D use the reference cached here, so they rely on a drag
-        // having happened first.
+        // OnMouseUp and OnTriggerStay2D use the reference cached here and on press, so they rely
+        // on a press having happened first.
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         isRightPlace = false;
         Vector2 curScreenPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
@@ -28,6 +28,7 @@ public class dragmah : MonoBehaviour
     void OnMouseDown()
     {
         GetComponent<AudioSource>().Play();
+        skeletonAnimation = GetComponent<SkeletonAnimation>();
     }
     void OnMouseUp()
     {

@@ -5,6 +5,7 @@ public class goToLevel : MonoBehaviour
 {
     public void go(string LevelName)
     {
+        int opened = PlayerPrefs.GetInt("countOfOpennedLevels");
         switch (LevelName)
         {
             case "L1":
@@ -37,6 +38,8 @@ public class goToLevel : MonoBehaviour
             default:
                 break;
         }
+        if (PlayerPrefs.GetInt("countOfOpennedLevels") < opened)
+            PlayerPrefs.SetInt("countOfOpennedLevels", opened);
         PlayerPrefs.Save();
         Application.LoadLevel(LevelName); 
     }

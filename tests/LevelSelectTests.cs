@@ -35,6 +35,10 @@ namespace Tests
             Engine.LoadScene("select", SelectScreen);
             Engine.Step();
             Assert.Equal(new[] { false, false, false, true, true }, locks.Select(l => l.gameObject.activeSelf));
+
+            Engine.RegisterScene("L1", () => new GameObject("level 1"));
+            select.go("L1");
+            Assert.Equal(3, PlayerPrefs.GetInt("countOfOpennedLevels"));
         }
     }
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using EngineHost;
 using Example;
 using Spine.Unity;
@@ -97,6 +101,34 @@ namespace Tests
             Engine.Drag(level.Pieces[3].transform.position, level.Slots[3].transform.position);
 
             Assert.True(level.Win.activeSelf);
+        }
+
+        // A tap, pressed and released with no drag frame between, on a piece of every class that
+        // fetches its skeleton: the release must still show idle, with no error.
+        [Fact]
+        public void QuickTapOnAPieceOfEachClassReleasesItWithoutError()
+        {
+            var failed = new List<string>();
+            MethodInfo open = typeof(EngineTest).GetMethod(nameof(OpenLevel), BindingFlags.Static | BindingFlags.NonPublic);
+            Type[] types = typeof(Drag).Assembly.GetTypes()
+                .Where(t => t.GetField("skeletonAnimation", BindingFlags.Instance | BindingFlags.NonPublic) != null).ToArray();
+            Assert.Contains(typeof(DragappleHelp), types);
+            foreach (Type type in types)
+            {
+                var level = (Level)open.MakeGenericMethod(type).Invoke(null, new object[] { 2 });
+                GameObject piece = level.Pieces[0];
+                int logged = Engine.Log.Count;
+
+                Press(piece.transform.position);
+                Release();
+                Engine.RunSeconds(1.1f);
+
+                if (Engine.Log.Skip(logged).Any(l => l.StartsWith("Exception")) || Skeleton(piece).AnimationName != "idle")
+                {
+                    failed.Add(type.Name);
+                }
+            }
+            Assert.Empty(failed);
         }
 
         [Fact]
