@@ -23,7 +23,7 @@ public class CheckMobileNumber : MonoBehaviour
 
     public void SubmitPasswordButton()
     {
-        if (m_MyString.Length<11 || !Regex.IsMatch(m_MyInputField.text, @"^(\+98|0)?9\d{9}$"))
+        if (m_MyString.Length<11)
         {
             m_MyButton.SetActive(false);
         }
@@ -49,6 +49,10 @@ public class CheckMobileNumber : MonoBehaviour
             {
             }
 
+        }
+        else
+        {
+            m_MyButton.SetActive(false);
         }
     }
 
