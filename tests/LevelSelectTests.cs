@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J6: the level-select screen.
+    // The level-select screen.
     public class LevelSelectTests : EngineTest
     {
         Image[] locks;

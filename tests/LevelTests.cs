@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J1 to J5: the puzzle pieces and the level's end.
+    // The puzzle pieces and the level's end.
     public class LevelTests : EngineTest
     {
         static SkeletonAnimation Skeleton(GameObject piece) => piece.GetComponent<SkeletonAnimation>();

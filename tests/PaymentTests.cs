@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J15 and J16: the in-app payment and the bank's return to the game.
+    // The in-app payment and the bank's return to the game.
     public class PaymentTests : ServerTest
     {
         const string ReturnLink = "http://www.payment-return.example/?refid=";

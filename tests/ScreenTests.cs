@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // J7 to J10, J17 and J18: loading, navigation, mute, colour, push messages and scene helpers.
+    // Loading, navigation, mute, colour, push messages and scene helpers.
     public class ScreenTests : EngineTest
     {
         static T Make<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();

@@ -7,7 +7,7 @@ using static ServerRequestsHelper;
 
 namespace Tests
 {
-    // J11 to J14: the activation lock, the phone step, the server checks and the force update.
+    // The activation lock, the phone step, the server checks and the force update.
     public class StartScreenTests : ServerTest
     {
         [Fact]
