@@ -70,7 +70,7 @@ public class DragappleHelp : MonoBehaviour
         // piece; only a release arms the snap.
         isRightPlace = false;
         Vector2 curPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-        Vector2 curPosition = (Vector2)Camera.main.ScreenToWorldPoint(curPoint);
+        Vector2 curPosition = Camera.main.ScreenToWorldPoint(curPoint);
         this.transform.position = curPosition;
         skeletonAnimation.loop = true;
 

@@ -36,7 +36,7 @@ public class Dragdandoon : MonoBehaviour
 
         Vector2 curPoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
 
-        Vector2 curPosition = (Vector2)Camera.main.ScreenToWorldPoint(curPoint);
+        Vector2 curPosition = Camera.main.ScreenToWorldPoint(curPoint);
 
         this.transform.position = curPosition;
         skeletonAnimation.loop = true;

@@ -23,7 +23,7 @@ public class Dragjoje : MonoBehaviour
         // locks it.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // Set loop before AnimationName, because the setter starts the track with the current loop
         // flag.

@@ -19,7 +19,7 @@ public class Dragjomle2 : MonoBehaviour
         anim.speed = 1;
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // anim2 is cleared before anim is set, so this code never leaves both true.
         anim.SetBool("anim2", false);

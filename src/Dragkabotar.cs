@@ -23,7 +23,7 @@ public class Dragkabotar : MonoBehaviour
         // False while held, so the piece is not locked while it is still being dragged.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // loop goes first, because setting AnimationName starts the track with the loop flag
         // already in place.

@@ -22,7 +22,7 @@ public class Dragkaqaz : MonoBehaviour
         // Cleared during the drag so a held piece is never locked.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // Set loop before AnimationName, because the setter reads loop when it starts the
         // animation.

@@ -23,7 +23,7 @@ public class Dragkebrit : MonoBehaviour
         // False while held, so passing over the matching slot does not lock the piece.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // loop must come before AnimationName, since the setter starts the track with the loop
         // value in place.

@@ -23,7 +23,7 @@ public class Dragkharboze : MonoBehaviour
         // Held pieces stay unarmed, so overlapping the slot mid-drag does nothing.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // Set loop first, because assigning AnimationName starts the animation with the current
         // loop flag.

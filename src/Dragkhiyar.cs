@@ -22,7 +22,7 @@ public class Dragkhiyar : MonoBehaviour
         // Kept false while dragging so the piece locks only after release.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // loop goes before AnimationName, because the setter applies the loop flag when it starts
         // the track.

@@ -22,7 +22,7 @@ public class Draglahaf : MonoBehaviour
         // False while held, so only a released piece can lock.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // Set loop before AnimationName, since the setter starts the track with the loop flag.
         skeletonAnimation.loop = true;

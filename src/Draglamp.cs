@@ -22,7 +22,7 @@ public class Draglamp : MonoBehaviour
         // Cleared every drag frame so a held piece never locks.
         isRightPlace = false;
 		Vector2 mousePoint = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-		Vector2 objectPos = (Vector2)Camera.main.ScreenToWorldPoint(mousePoint);
+		Vector2 objectPos = Camera.main.ScreenToWorldPoint(mousePoint);
 		transform.position = objectPos;
         // loop first: assigning AnimationName starts the animation with the loop value already
         // set.
