@@ -26,22 +26,22 @@ public class ChangeColor : MonoBehaviour, IPointerClickHandler
     {
         var color = Color.white;
 
-        if ((GetComponent<Renderer>() != null))
+        if (GetComponent<Renderer>() != null)
         {
             color = GetComponent<Renderer>().material.color;
         }
-        else if ((GetComponent<Light>() != null))
+        else if (GetComponent<Light>() != null)
         {
             color = GetComponent<Light>().color;
         }
 
         color[channel] = value;
 
-        if ((GetComponent<Renderer>() != null))
+        if (GetComponent<Renderer>() != null)
         {
             GetComponent<Renderer>().material.color = color;
         }
-        else if ((GetComponent<Light>() != null))
+        else if (GetComponent<Light>() != null)
         {
             GetComponent<Light>().color = color;
         }
@@ -49,11 +49,11 @@ public class ChangeColor : MonoBehaviour, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData data)
     {
-        if ((GetComponent<Renderer>() != null))
+        if (GetComponent<Renderer>() != null)
         {
             GetComponent<Renderer>().material.color = new Color(Random.value, Random.value, Random.value, 1);
         }
-        else if ((GetComponent<Light>() != null))
+        else if (GetComponent<Light>() != null)
         {
             GetComponent<Light>().color = new Color(Random.value, Random.value, Random.value, 1);
         }
