@@ -40,11 +40,6 @@ public class DragappleHelp : MonoBehaviour
 
 
 
-    public DragappleHelp()
-    {
-
-    }
-
     void Update()
     {
 
