@@ -41,24 +41,5 @@ namespace Tests
             Assert.Equal(expected.x, actual.x, 3);
             Assert.Equal(expected.y, actual.y, 3);
         }
-
-        protected static void Press(Vector3 world)
-        {
-            Engine.MousePosition = Engine.WorldToScreen(world);
-            Engine.MouseHeld = true;
-            Engine.Step();
-        }
-
-        protected static void MoveTo(Vector3 world)
-        {
-            Engine.MousePosition = Engine.WorldToScreen(world);
-            Engine.Step();
-        }
-
-        protected static void Release()
-        {
-            Engine.MouseHeld = false;
-            Engine.Step();
-        }
     }
 }

@@ -21,13 +21,13 @@ namespace Tests
             Level level = OpenLevel<Drag>(4);
             GameObject piece = level.Pieces[1], slot = level.Slots[1];
 
-            Press(piece.transform.position);
+            Engine.Press(piece.transform.position);
             Assert.True(piece.GetComponent<AudioSource>().isPlaying);
-            MoveTo(new Vector3(0f, 0f, 0f));
+            Engine.MoveTo(new Vector3(0f, 0f, 0f));
             Assert.Equal("play", Skeleton(piece).AnimationName);
             Assert.True(Skeleton(piece).loop);
-            MoveTo(slot.transform.position);
-            Release();
+            Engine.MoveTo(slot.transform.position);
+            Engine.Release();
             Engine.Step();
 
             Assert.False(piece.GetComponent<AudioSource>().isPlaying);
@@ -62,12 +62,12 @@ namespace Tests
             Level level = OpenLevel<Drag>(4);
             GameObject piece = level.Pieces[0];
 
-            Press(piece.transform.position);
-            MoveTo(level.Slots[0].transform.position);
+            Engine.Press(piece.transform.position);
+            Engine.MoveTo(level.Slots[0].transform.position);
             Engine.RunFrames(5);
             Assert.Equal(0, level.Manager.CurPuzzleCount);
 
-            Release();
+            Engine.Release();
             Engine.Step();
             Assert.Equal(1, level.Manager.CurPuzzleCount);
         }
@@ -119,8 +119,8 @@ namespace Tests
                 GameObject piece = level.Pieces[0];
                 int logged = Engine.Log.Count;
 
-                Press(piece.transform.position);
-                Release();
+                Engine.Press(piece.transform.position);
+                Engine.Release();
                 Engine.RunSeconds(1.1f);
 
                 if (Engine.Log.Skip(logged).Any(l => l.StartsWith("Exception")) || Skeleton(piece).AnimationName != "idle")
@@ -189,11 +189,11 @@ namespace Tests
             GameObject piece = level.Pieces[0];
             var hand = (GameObject)level.Parts["hand"];
 
-            Press(piece.transform.position);
-            MoveTo(new Vector3(0f, 0f, 0f));
+            Engine.Press(piece.transform.position);
+            Engine.MoveTo(new Vector3(0f, 0f, 0f));
             Assert.False(hand.activeSelf);
-            MoveTo(level.Slots[0].transform.position);
-            Release();
+            Engine.MoveTo(level.Slots[0].transform.position);
+            Engine.Release();
             Engine.RunSeconds(1f);
 
             Assert.True(((GameObject)level.Parts["winhelp"]).activeSelf);
@@ -207,17 +207,17 @@ namespace Tests
         {
             Level level = OpenLevel<Dragjomle>(2);
             GameObject piece = level.Pieces[0];
-            var anim = ((Dragjomle)piece.GetComponent<Dragjomle>()).anim;
+            var anim = piece.GetComponent<Dragjomle>().anim;
 
             Engine.Drag(piece.transform.position, new Vector3(0f, 0f, 0f));
             Assert.Equal(0f, anim.speed);
 
-            Press(piece.transform.position);
-            MoveTo(new Vector3(1f, 0f, 0f));
+            Engine.Press(piece.transform.position);
+            Engine.MoveTo(new Vector3(1f, 0f, 0f));
             Assert.Equal(1f, anim.speed);
             Assert.True(anim.enabled);
-            MoveTo(level.Slots[0].transform.position);
-            Release();
+            Engine.MoveTo(level.Slots[0].transform.position);
+            Engine.Release();
             Engine.Step();
             Assert.Equal(1, level.Manager.CurPuzzleCount);
             Assert.True(level.Snd.isPlaying);
@@ -230,12 +230,12 @@ namespace Tests
             GameObject piece = level.Pieces[1];
             Animator anim = piece.GetComponent<Dragjomle2>().anim;
 
-            Press(piece.transform.position);
-            MoveTo(new Vector3(0f, 0f, 0f));
+            Engine.Press(piece.transform.position);
+            Engine.MoveTo(new Vector3(0f, 0f, 0f));
             Assert.True(anim.GetBool("anim"));
             Assert.False(anim.GetBool("anim2"));
 
-            Release();
+            Engine.Release();
             Assert.False(anim.GetBool("anim"));
             Assert.True(anim.GetBool("anim2"));
         }

@@ -211,16 +211,32 @@ namespace EngineHost
         // it there, and lets one more frame run.
         public static void Drag(Vector3 from, Vector3 to, int steps = 4)
         {
-            MousePosition = WorldToScreen(from);
-            MouseHeld = true;
-            Step();
+            Press(from);
             for (int i = 1; i <= steps; i++)
             {
-                MousePosition = WorldToScreen(Vector3.Lerp(from, to, (float)i / steps));
-                Step();
+                MoveTo(Vector3.Lerp(from, to, (float)i / steps));
             }
-            MouseHeld = false;
+            Release();
             Step();
+        }
+
+        // Each runs one frame with the mouse pressed at, moved to, or released from a world point.
+        public static void Press(Vector3 world)
+        {
+            MousePosition = WorldToScreen(world);
+            MouseHeld = true;
+            Step();
+        }
+
+        public static void MoveTo(Vector3 world)
+        {
+            MousePosition = WorldToScreen(world);
+            Step();
+        }
+
+        public static void Release()
+        {
+            MouseHeld = false;
             Step();
         }
 
