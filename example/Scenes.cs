@@ -45,7 +45,7 @@ namespace Example
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
         }
 
-        static T Make<T>(string name, bool active = true) where T : Component
+        public static T Make<T>(string name, bool active = true) where T : Component
         {
             return Make(name, active).AddComponent<T>();
         }

@@ -4,14 +4,13 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Example.Scenes;
 
 namespace Tests
 {
     // Loading, navigation, mute, colour, push messages and scene helpers.
     public class ScreenTests : EngineTest
     {
-        static T Make<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
-
         static T Open<T>(Func<T> build)
         {
             T result = default;
